@@ -85,7 +85,7 @@ public class BuingItem : MonoBehaviour
 
     public void OnClick()
     {
-
+        MainMenuController.instance.ShowItemInfo(this);
     }
 
 

@@ -63,7 +63,9 @@ public class coder
             {
                 using (CryptoStream cryptoStream = new CryptoStream(ms, decryptor, CryptoStreamMode.Read))
                 {
-                    byteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+                    int read;
+                    while ((read = cryptoStream.Read(plainTextBytes, byteCount, plainTextBytes.Length - byteCount)) > 0)
+                        byteCount += read;
                     ms.Close();
                     cryptoStream.Close();
                 }
