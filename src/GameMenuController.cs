@@ -132,6 +132,7 @@ public class GameMenuController : MonoBehaviour
                         {
                             comboSizeTemp = staticManager.comboSize;
                             staticManager.score += staticManager.tempScore;
+                            staticManager.tempScore = 0;
 
                             if ((comboSizeTemp / 2) > 1)
                             {

@@ -28,7 +28,7 @@ namespace UnionAssets.FLE
         public void dispatch(string eventName, object data = null)
         {
             if (!listeners.TryGetValue(eventName, out List<Delegate> handlers)) return;
-            CEvent e = new CEvent { name = eventName, data = data, dispatcher = this };
+            CEvent e = new CEvent { data = data, dispatcher = this };
             foreach (Delegate handler in handlers.ToArray())
                 if (handler is Action plain) plain();
                 else ((Action<CEvent>)handler)(e);
@@ -50,7 +50,6 @@ namespace UnionAssets.FLE
 
 public class CEvent
 {
-    public string name;
     public object data;
     public EventDispatcher dispatcher;
 }

@@ -87,15 +87,18 @@ public class GameTests : GameTest
         Assert.Equal("Time +2s", Find<UILabel>("timeBonus").text);
         Assert.Equal(400, staticManager.score);
         Assert.Equal(1, staticManager.player.statistic.combos);
+        CarMeetsPedestrian(CarPrefab, PedPrefab, 0); // a kill while the combo is still shown
+        Engine.Run(1);
+        Assert.Equal(600, staticManager.score);
 
         RunUntil(() => staticManager.gameIsOver, 70);
         Engine.Frame();
         Assert.False(GameObject.Find("gamePlayPanel"));
-        Assert.Equal("Time is over, buddy.\nYour score: 400", Find<UILabel>("gameOverReason").text);
-        Assert.Equal(new[] { 1000, 500, 400, 300, 100 }, staticManager.highScores);
-        Assert.Equal("1010|100|1000|100|||0|0|", Decrypt("string"));
+        Assert.Equal("Time is over, buddy.\nYour score: 600", Find<UILabel>("gameOverReason").text);
+        Assert.Equal(new[] { 1000, 600, 500, 300, 100 }, staticManager.highScores);
+        Assert.Equal("1015|100|1000|100|||0|0|", Decrypt("string"));
         Statistics statistic = staticManager.player.statistic;
-        Assert.Equal("2|0|0|" + statistic.carTransfered + "|1|1|", Decrypt("stats"));
+        Assert.Equal("3|0|0|" + statistic.carTransfered + "|1|1|", Decrypt("stats"));
         Assert.True(statistic.carTransfered > 0);
     }
 
