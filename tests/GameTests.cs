@@ -121,6 +121,26 @@ public class GameTests : GameTest
         Assert.Equal(shown, Find<GameMenuController>("gameMenu").submitBtn.activeSelf);
     }
 
+    // J5 and J11: the menu takes the language from the system.
+    [Fact]
+    public void RussianSystemGetsTheRoundInRussian()
+    {
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
+        try
+        {
+            StartGame();
+            staticManager.gameOverReason = staticManager.GameOverReasons.carCrash;
+            staticManager.gameIsOver = true;
+            Engine.Frame();
+            Assert.Equal("Время: ", Find<TextMesh>("timeCaption").text);
+            Assert.Equal("Упс, авария.\nВаш счёт: 0", Find<UILabel>("gameOverReason").text);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+        }
+    }
+
     // J6
     [Fact]
     public void PauseStopsTimeAndResumeRestartsIt()
