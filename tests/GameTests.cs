@@ -192,7 +192,7 @@ public class GameTests : GameTest
         staticManager.cash = 1234;
         Find<GameMenuController>("gameMenu").Exit();
         Assert.True(Engine.quitRequested);
-        Assert.StartsWith("1234|", coder.Decrypt(PlayerPrefs.GetString("string"), SystemInfo.deviceModel, "SALT_PLACEHOLDER", "SHA1", 2, "IV_PLACEHOLDER16", 128));
+        Assert.StartsWith("1234|", Decrypt("string"));
     }
 
     // J8
