@@ -486,6 +486,7 @@ public class GameMenuController : MonoBehaviour
 
             SA_Singleton<GooglePlayManager>.instance.removeEventListener(GooglePlayManager.ACHIEVEMENT_UPDATED, OnAchievementUpdated);
             SA_Singleton<GooglePlayManager>.instance.removeEventListener(GooglePlayManager.SCORE_SUBMITED, OnScoreSubmited);
+            SA_Singleton<GooglePlayManager>.instance.removeEventListener(GooglePlayManager.SCORE_REQUEST_RECEIVED, OnScoreUpdated);
 
             SA_Singleton<GooglePlayManager>.instance.removeEventListener(GooglePlayManager.SEND_GIFT_RESULT_RECEIVED, OnGiftResult);
             SA_Singleton<GooglePlayManager>.instance.removeEventListener(GooglePlayManager.PEDING_GAME_REQUEST_DETECTED, OnPendingGiftsDetected);
@@ -678,7 +679,8 @@ public class GameMenuController : MonoBehaviour
         switch (res)
         {
             case AndroidDialogResult.YES:
-                SA_Singleton<GooglePlayConnection>.instance.connect(SA_Singleton<GooglePlayManager>.instance.deviceGoogleAccountList[0]);
+                if (SA_Singleton<GooglePlayManager>.instance.deviceGoogleAccountList.Count > 0)
+                    SA_Singleton<GooglePlayConnection>.instance.connect(SA_Singleton<GooglePlayManager>.instance.deviceGoogleAccountList[0]);
                 break;
         }
     }

@@ -19,9 +19,13 @@ public class GoogleHandler : MonoBehaviour {
     void Awake() {
 
 
-        // Only the first handler to wake keeps the static reference.
+        // Only the first handler to wake is kept; a copy from a later load of its scene goes before it
+        // adds the listeners again.
         if (instance == null) { 
             instance = this;
+        } else {
+            Destroy(gameObject);
+            return;
         }
 
         // Keeps the handler and its event listeners alive across scene loads.
@@ -285,8 +289,9 @@ public class GoogleHandler : MonoBehaviour {
     void SighDialogComplete(AndroidDialogResult res) {
         switch(res) {
         case AndroidDialogResult.YES:
-            // Assumes at least one account; an empty list makes index 0 throw.
-            SA_Singleton<GooglePlayConnection>.instance.connect(SA_Singleton<GooglePlayManager>.instance.deviceGoogleAccountList[0]);
+            // With no account on the device there is none to sign in with.
+            if (SA_Singleton<GooglePlayManager>.instance.deviceGoogleAccountList.Count > 0)
+                SA_Singleton<GooglePlayConnection>.instance.connect(SA_Singleton<GooglePlayManager>.instance.deviceGoogleAccountList[0]);
             break;
         }
     }

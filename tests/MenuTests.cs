@@ -59,15 +59,19 @@ public class MenuTests : GameTest
         Assert.Equal(1000, staticManager.cash);
     }
 
-    // J14: the plug-in's events reach GoogleHandler's status text, popups and dialogs.
+    // J14: the plug-in's events reach GoogleHandler's status text, popups and dialogs, once each after
+    // the menu is loaded again.
     [Fact]
     public void PluginEventsShowStatusPopupsAndDialogs()
     {
-        StartMenu();
+        StartGame();
+        Find<GameMenuController>("gameMenu").MainMenu();
+        Engine.Frame();
+        Engine.Frame();
         SA_Singleton<GooglePlayManager>.instance.dispatch("achievement_updated", new GP_GamesResult { achievementId = "a1", message = "ok" });
         Assert.Equal("Achievment Updated: Id: a1\n status: ok", SA_StatusBar.text);
         SA_Singleton<GooglePlayManager>.instance.dispatch("pending_game_requests_detected");
-        Assert.Contains("dialog: Pending Gifts Detected", output.ToString());
+        Assert.Equal(2, output.ToString().Split("dialog: Pending Gifts Detected").Length);
     }
 
     // J12
