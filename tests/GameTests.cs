@@ -7,7 +7,6 @@ public class GameTests : GameTest
     static GameObject CarPrefab => Find<SpawnCars>("carSpawner").allcars[0]._cars[0];
     static GameObject PedPrefab => Find<SpawnPeds>("pedSpawner").peds[0];
 
-    // J1
     [Fact]
     public void TapSwitchesTheLightUnlessOverAWidget()
     {
@@ -29,7 +28,6 @@ public class GameTests : GameTest
         Assert.Equal(3, staticManager.player.statistic.trafficSwitches);
     }
 
-    // J2
     [Fact]
     public void OnlyOwnedCarsComeAndTheNextCarRunsIntoOneStoppedOnRed()
     {
@@ -51,7 +49,6 @@ public class GameTests : GameTest
         Assert.Equal(1, staticManager.player.statistic.carCrashes);
     }
 
-    // J3
     [Fact]
     public void CarKillsAPedestrianLeavingABodyForASecondAndAHalf()
     {
@@ -73,7 +70,6 @@ public class GameTests : GameTest
         Assert.All(animators, a => Assert.True(a.GetBool("gameOver")));
     }
 
-    // J4 and J5
     [Fact]
     public void TwoKillsMakeAComboAndTheRoundEndsWhenTimeIsOver()
     {
@@ -105,7 +101,7 @@ public class GameTests : GameTest
     static string Decrypt(string key) =>
         coder.Decrypt(PlayerPrefs.GetString(key), SystemInfo.deviceModel, "SALT_PLACEHOLDER", "SHA1", 2, "IV_PLACEHOLDER16", 128);
 
-    // J5: the submit button shows only to a logged-in player who beats the best score.
+    // The submit button shows only to a logged-in player who beats the best score.
     [Theory]
     [InlineData(true, 0, true)]
     [InlineData(false, 0, false)]
@@ -121,7 +117,7 @@ public class GameTests : GameTest
         Assert.Equal(shown, Find<GameMenuController>("gameMenu").submitBtn.activeSelf);
     }
 
-    // J5 and J11: the menu takes the language from the system.
+    // The menu takes the language from the system.
     [Fact]
     public void RussianSystemGetsTheRoundInRussian()
     {
@@ -141,7 +137,6 @@ public class GameTests : GameTest
         }
     }
 
-    // J6
     [Fact]
     public void PauseStopsTimeAndResumeRestartsIt()
     {
@@ -166,7 +161,6 @@ public class GameTests : GameTest
         Assert.Equal("59", Find<TextMesh>("time").text);
     }
 
-    // J7
     [Fact]
     public void RestartMainMenuAndExitSave()
     {
@@ -195,7 +189,6 @@ public class GameTests : GameTest
         Assert.StartsWith("1234|", Decrypt("string"));
     }
 
-    // J8
     [Fact]
     public void SubmitScoreWhenLoggedInPutsItOnTheLeaderboardAndOpensIt()
     {
@@ -213,7 +206,6 @@ public class GameTests : GameTest
         Assert.Contains("leaderboard LEADERBOARD_ID_PLACEHOLDER: 1234", output.ToString());
     }
 
-    // J9
     [Fact]
     public void OnlyTheGameSceneAsksToQuitSinceTheBuildIsNotGenuine()
     {
@@ -226,7 +218,6 @@ public class GameTests : GameTest
         Assert.True(Engine.quitRequested);
     }
 
-    // J16
     [Fact]
     public void DebugEnableSwapsThePanels()
     {

@@ -3,7 +3,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    // J11
     [Fact]
     public void MenuRestoresWhatTheGameSavedAndPlayOpensTheTutorialFirst()
     {
@@ -33,7 +32,6 @@ public class MenuTests : GameTest
         Assert.Equal(1, Application.loadedLevel);
     }
 
-    // J13
     [Fact]
     public void RewardedAdPaysOnlyOnceTheServiceIsStarted()
     {
@@ -44,7 +42,6 @@ public class MenuTests : GameTest
         Assert.Equal(1500, staticManager.cash);
     }
 
-    // J14
     [Fact]
     public void GoogleHandlerLogsInAndOutAndBillingAnswersUnpaid()
     {
@@ -59,7 +56,7 @@ public class MenuTests : GameTest
         Assert.Equal(1000, staticManager.cash);
     }
 
-    // J14: the plug-in's events reach GoogleHandler's status text, popups and dialogs, once each after
+    // The plug-in's events reach GoogleHandler's status text, popups and dialogs, once each after
     // the menu is loaded again.
     [Fact]
     public void PluginEventsShowStatusPopupsAndDialogs()
@@ -74,7 +71,6 @@ public class MenuTests : GameTest
         Assert.Equal(2, output.ToString().Split("dialog: Pending Gifts Detected").Length);
     }
 
-    // J12
     [Fact]
     public void StoreShowsAndBuysItemsWithCash()
     {
@@ -99,7 +95,6 @@ public class MenuTests : GameTest
         Assert.Equal("Owned", Find<UILabel>("car2").text);
     }
 
-    // J12
     [Fact]
     public void OwnedLevelCanBeSelected()
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 public class SaveTests
 {
-    // J15, with the arguments GameMenuController passes.
+    // Encryption round-trips with the arguments GameMenuController passes.
     [Theory]
     [InlineData("1000|100|1000|100||||0|")]
     [InlineData("")]

@@ -3,7 +3,6 @@ using Xunit;
 
 public class TutorialTests : GameTest
 {
-    // J10
     [Fact]
     public void TutorialStepsLeadToTheRealChallenge()
     {
