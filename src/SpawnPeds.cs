@@ -44,7 +44,7 @@ public class SpawnPeds : MonoBehaviour {
 			Instantiate(peds[pedsIndex],spawnPoints[spawnIndex].position,spawnPoints[spawnIndex].rotation);
 
 			//таймер создания пешеходов
-			coolDown = Random.Range((float)(1 - 0.003f * GameMenuController.instanse.timePassed),2.3f);
+			coolDown = Random.Range(1 - 0.003f * GameMenuController.instanse.timePassed,2.3f);
 
 		}
 	}
