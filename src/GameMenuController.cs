@@ -254,7 +254,7 @@ public class GameMenuController : MonoBehaviour
 
                     if (!setScore)
                     {
-                        Debug.Log("" + (long) staticManager.score);
+                        Debug.Log("" + staticManager.score);
 
                         if(staticManager.logined)
                             if(staticManager.score > staticManager.highScores[0]) {
@@ -264,12 +264,11 @@ public class GameMenuController : MonoBehaviour
                         {
                             if (staticManager.score > staticManager.highScores[i] && !setScore)
                             {					
-				            	int index = i;
-					            for (int j = staticManager.highScores.Length-1; j > index; j--)
+					            for (int j = staticManager.highScores.Length-1; j > i; j--)
 					            {
 						            staticManager.highScores[j] = staticManager.highScores[j-1];
 					            }					
-				                staticManager.highScores[index] = staticManager.score;
+				                staticManager.highScores[i] = staticManager.score;
                                 setScore = true;
 
 
