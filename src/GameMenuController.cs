@@ -183,7 +183,7 @@ public class GameMenuController : MonoBehaviour
                     else
                     {
                         timeUnitFinish = true;
-                        timeUnit = 1;
+                        timeUnit = staticManager.timeUnit;
                         timeLeft -= timeUnit;
 
                         if (timePassed < 150)
